@@ -30,6 +30,7 @@ public class flyCube : MonoBehaviour
 		if (startTime < 1)
 		{
 			startTime += Time.deltaTime * 8;
+			if (startTime > 1) startTime = 1;
 			transform.localScale = new Vector3(startTime, startTime, startTime) * size;
 		}
 		

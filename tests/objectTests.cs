@@ -28,7 +28,7 @@ public class objectTests
 		Assert.Equal(8 * dt * 2f, cube.transform.localScale.x, 3);
 		Assert.Equal(Color.red, cube.GetComponent<Renderer>().material.color);
 		Frames(29);
-		Assert.InRange(cube.transform.localScale.y, 2f, 2.2f);
+		Assert.Equal(2f, cube.transform.localScale.y, 3);
 		Assert.Equal(2f + 6f * 0.5f, cube.transform.position.y, 3);
 		Frames(24);
 		Assert.Equal(0.1f * 4 * 2f, cube.transform.localScale.z, 3);
