@@ -6,13 +6,13 @@ public class flyCube : MonoBehaviour
 	public float lifeTime = 10f;
     public Color color = Color.white;
 	public float size = 1f;
-	private float startTime;
+	private float growFactor;
 	private Renderer render;
 	
 	// Use this for initialization
 	void Start () 
 	{
-		transform.localScale = new Vector3(startTime, startTime, startTime);
+		transform.localScale = new Vector3(growFactor, growFactor, growFactor);
 		// Destroy is scheduled once here with the starting lifeTime, so later changes to lifeTime
 		// do not move the destruction time.
 		Destroy(gameObject, lifeTime);
@@ -27,17 +27,17 @@ public class flyCube : MonoBehaviour
 		lifeTime -= Time.deltaTime;
 		
 		// скейлимся
-		if (startTime < 1)
+		if (growFactor < 1)
 		{
-			startTime += Time.deltaTime * 8;
-			if (startTime > 1) startTime = 1;
-			transform.localScale = new Vector3(startTime, startTime, startTime) * size;
+			growFactor += Time.deltaTime * 8;
+			if (growFactor > 1) growFactor = 1;
+			transform.localScale = new Vector3(growFactor, growFactor, growFactor) * size;
 		}
 		
 		// In the last 0.25 s the scale shrinks linearly, e.g. 0.1 s left gives 0.4 * size.
 		if (lifeTime < 0.25f)
 		{
-			startTime += Time.deltaTime * 8;
+			growFactor += Time.deltaTime * 8;
 			transform.localScale = new Vector3(lifeTime * 4, lifeTime * 4, lifeTime * 4) * size;
 		}
 		
