@@ -464,7 +464,7 @@ public class timeController : MonoBehaviour
 		text.color = Color.red;
 		text.speed = 0.1f;
 		// A very large lifetime keeps the closing title on screen for the rest of the run.
-		text.lifeTime = 1.11111114e+14f;
+		text.lifeTime = 111111111111111f;
 	}
 	
 	private void ePhrase12()
@@ -474,7 +474,7 @@ public class timeController : MonoBehaviour
 		text.position = new Vector3(0, -2, 0);
 		text.color = Color.white;
 		text.speed = 0.8f;
-		text.lifeTime = 1.1111112e+09f;
+		text.lifeTime = 1111111111f;
 	}
 	
 	private void eReset()
