@@ -6,7 +6,7 @@ public class flyText : MonoBehaviour
 	public float lifeTime = 10f;
 	public float speed = 1f;
     public string text = string.Empty;
-    public Color color = new Color(1f, 1f, 1f, 1f);
+    public Color color = Color.white;
     private TextMesh textMesh;
     private float startTime;
 

@@ -493,7 +493,7 @@ public class timeController : MonoBehaviour
 		Vector3 position = new Vector3(Random.Range(-10f, 10f), Random.Range(-3.5f, 3.5f), 4);
 		
 		flyCube cube = (flyCube)Instantiate(rotaCube, transform.position + position, transform.rotation);
-		cube.moveVector = new Vector3(0, 0, 0);
+		cube.moveVector = Vector3.zero;
 		cube.lifeTime = 1;
 	}
 }
