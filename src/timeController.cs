@@ -351,7 +351,7 @@ public class timeController : MonoBehaviour
 	{
 		//boom, boom, boom..
 		bum.fadeDelta = 0.5f;
-		// setAlpha and fadeDelta belong to bumCube; setAlpha(1) starts the flash.
+		// setAlpha(1) starts the flash.
 		bum.setAlpha(1f);
 		mainText.text = string.Empty;
 	}
